@@ -4,9 +4,6 @@ using UnityEngine;
 
 [Serializable]
 public class AutoRotateDown : MonoBehaviour {
-    public AutoRotateDown() {
-    }
-    
     public virtual void Update() {
         // Same as AutoRotateUp but negative: 90 degrees per second the other way.
         this.transform.Rotate(((float)(0)), (Time.deltaTime*-90), ((float)(0)));

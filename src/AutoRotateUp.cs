@@ -4,9 +4,6 @@ using UnityEngine;
 
 [Serializable]
 public class AutoRotateUp : MonoBehaviour {
-    public AutoRotateUp() {
-    }
-    
     public virtual void Update() {
         // Turns 90 degrees per second about local Y, whatever the frame rate.
         this.transform.Rotate(((float)(0)), (Time.deltaTime*90), ((float)(0)));

@@ -6,9 +6,6 @@ using UnityEngine;
 public class Interaction : MonoBehaviour {
     public RaycastHit hit;
     
-    public Interaction() {
-    }
-    
     public virtual void Update() {
         // Reach is 3 units along forward. A click acts only on the nearest hit, and only if it is
         // tagged Interact.

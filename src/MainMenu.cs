@@ -8,9 +8,6 @@ public class MainMenu : MonoBehaviour {
     
     public bool MainOn;
     
-    public MainMenu() {
-    }
-    
     public virtual void Start() {
     }
     

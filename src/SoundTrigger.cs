@@ -7,6 +7,4 @@ using UnityEngine;
 /// </summary>
 [Serializable]
 public class SoundTrigger : MonoBehaviour {
-    public SoundTrigger() {
-    }
 }

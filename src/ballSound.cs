@@ -10,9 +10,6 @@ public class ballSound : MonoBehaviour {
     
     private AudioSource ballSoundSource;
     
-    public ballSound() {
-    }
-    
     public virtual void Start() {
         this.rigidBody = this.GetComponent<Rigidbody>();
         this.ballSoundSource = this.GetComponent<AudioSource>();

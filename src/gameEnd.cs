@@ -8,9 +8,6 @@ public class gameEnd : MonoBehaviour {
     
     public string nextlevel;
     
-    public gameEnd() {
-    }
-    
     public virtual void Start() {
     }
     

@@ -8,9 +8,6 @@ public class gameEnd1 : MonoBehaviour {
     
     public string nextlevel;
     
-    public gameEnd1() {
-    }
-    
     public virtual void Start() {
     }
     

@@ -8,9 +8,6 @@ public class gameEnd2 : MonoBehaviour {
     
     public string nextlevel;
     
-    public gameEnd2() {
-    }
-    
     public virtual void Start() {
     }
     

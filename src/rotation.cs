@@ -10,9 +10,6 @@ public class rotation : MonoBehaviour {
     
     public float z;
     
-    public rotation() {
-    }
-    
     public virtual void Start() {
     }
     
