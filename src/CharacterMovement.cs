@@ -19,7 +19,7 @@ public class CharacterMovement : MonoBehaviour {
     }
     
     public virtual void Start() {
-        this.controller = ((CharacterController)(this.transform.GetComponent(typeof(CharacterController))));
+        this.controller = this.GetComponent<CharacterController>();
     }
     
     public virtual void Update() {
@@ -86,8 +86,7 @@ public class CharacterMovement : MonoBehaviour {
             // In the air only w steers. Move takes a displacement, so it is scaled by deltaTime,
             // unlike SimpleMove.
             if (Input.GetKey("w")) {
-                Vector3 moveDir = new Vector3();
-                moveDir = this.transform.TransformDirection(0, 0, 1);
+                Vector3 moveDir = this.transform.TransformDirection(0, 0, 1);
                 if (Input.GetKey(KeyCode.LeftShift)) {
                     this.controller.Move((((moveDir*Time.deltaTime)*this.speed)*2));
                 }

@@ -12,7 +12,7 @@ public class Interaction : MonoBehaviour {
         if (Physics.Raycast(this.transform.position, this.transform.forward, out this.hit, 3)) {
             if (Input.GetMouseButtonDown(0)) {
                 if ((this.hit.transform.tag == "Interact")) {
-                    this.hit.transform.SendMessage("Action", ((float)(0)));
+                    this.hit.transform.SendMessage("Action", 0f);
                 }
             }
         }

@@ -15,9 +15,8 @@ public class MainMenu : MonoBehaviour {
     }
     
     public virtual void OnGUI() {
-        bool test = true;
         // The level list is drawn only while selectLevel is set.
-        if ((this.selectLevel == test)) {
+        if (this.selectLevel) {
             // A 200 by 300 box centred on screen; offsets are half its size.
             GUILayout.BeginArea(new Rect(((Screen.width/2)-100), ((Screen.height/2)-150), 200, 300));
             GUILayout.BeginVertical("box");

@@ -21,14 +21,13 @@ public class ballSound : MonoBehaviour {
     }
     
     public virtual void OnCollisionStay(Collision collision) {
-        bool test = true;
         // Starts the sound only when touching Ground, moving at least 0.1 and not already playing.
         if ((((this.ballSoundSource.isPlaying == false) && (this.speed >= 0.1f)) && (collision.gameObject.tag == "Ground"))) {
             this.ballSoundSource.Play();
         }
         else {
             // While resting on Ground below 0.1, the sound pauses.
-            if (((this.ballSoundSource.isPlaying == test) && (this.speed < 0.1f))) {
+            if ((this.ballSoundSource.isPlaying && (this.speed < 0.1f))) {
                 if ((collision.gameObject.tag == "Ground")) {
                     this.ballSoundSource.Pause();
                 }
@@ -45,9 +44,8 @@ public class ballSound : MonoBehaviour {
     }
     
     public virtual void OnCollisionExit(Collision collision) {
-        bool test = true;
         // Leaving Ground while moving, e.g. a bounce or rolling off an edge, pauses the sound.
-        if (((this.ballSoundSource.isPlaying == test) && (this.speed >= 0.1f))) {
+        if ((this.ballSoundSource.isPlaying && (this.speed >= 0.1f))) {
             if ((collision.gameObject.tag == "Ground")) {
                 this.ballSoundSource.Pause();
             }

@@ -68,7 +68,6 @@ namespace UnityEngine {
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
         public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
     }
