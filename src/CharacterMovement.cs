@@ -86,7 +86,7 @@ public class CharacterMovement : MonoBehaviour {
             // In the air only w steers. Move takes a displacement, so it is scaled by deltaTime,
             // unlike SimpleMove.
             if (Input.GetKey("w")) {
-                Vector3 moveDir = this.transform.TransformDirection(0, 0, 1);
+                Vector3 moveDir = this.transform.TransformDirection(Vector3.forward);
                 if (Input.GetKey(KeyCode.LeftShift)) {
                     this.controller.Move((((moveDir*Time.deltaTime)*this.speed)*2));
                 }

@@ -38,7 +38,7 @@ public class RotateTowardsb : MonoBehaviour {
     /// </summary>
     public virtual IEnumerator Action() {
         if (!this.opened) {
-            Vector3 myRot = new Vector3(0, 0, 0);
+            Vector3 myRot = Vector3.zero;
             while ((this.transform.rotation.eulerAngles != this.newRot)) {
                 Quaternion rot = this.transform.rotation;
                 // Steps at most rotateSpeed degrees per second along the euler-angle vector, e.g.
@@ -69,7 +69,7 @@ public class RotateTowardsb : MonoBehaviour {
             this.opened = true;
         }
         else {
-            Vector3 myRot = new Vector3(0, 0, 0);
+            Vector3 myRot = Vector3.zero;
             while ((this.transform.rotation.eulerAngles != this.startRot)) {
                 Quaternion rot = this.transform.rotation;
                 rot.eulerAngles = Vector3.MoveTowards(this.transform.rotation.eulerAngles, this.startRot, (Time.deltaTime*this.rotateSpeed));

@@ -82,7 +82,6 @@ namespace UnityEngine {
         }
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
     }
 
     public class GameObject {
