@@ -38,7 +38,7 @@ public class RotateTowardsb : MonoBehaviour {
     /// </summary>
     public virtual IEnumerator Action() {
         if (!this.opened) {
-            Vector3 myRot = Vector3.zero;
+            Vector3 lastRot = Vector3.zero;
             while ((this.transform.rotation.eulerAngles != this.newRot)) {
                 Quaternion rot = this.transform.rotation;
                 // Steps at most rotateSpeed degrees per second along the euler-angle vector, e.g.
@@ -50,8 +50,8 @@ public class RotateTowardsb : MonoBehaviour {
                 if ((distanceBetween >= 0.1f)) {
                     // If the angle has not changed since the last frame while still 0.1 or more
                     // away, the swing is stuck. It snaps to startRot and stops.
-                    if ((myRot != this.transform.rotation.eulerAngles)) {
-                        myRot = this.transform.rotation.eulerAngles;
+                    if ((lastRot != this.transform.rotation.eulerAngles)) {
+                        lastRot = this.transform.rotation.eulerAngles;
                     }
                     else {
                         rot = this.transform.rotation;
@@ -69,15 +69,15 @@ public class RotateTowardsb : MonoBehaviour {
             this.opened = true;
         }
         else {
-            Vector3 myRot = Vector3.zero;
+            Vector3 lastRot = Vector3.zero;
             while ((this.transform.rotation.eulerAngles != this.startRot)) {
                 Quaternion rot = this.transform.rotation;
                 rot.eulerAngles = Vector3.MoveTowards(this.transform.rotation.eulerAngles, this.startRot, (Time.deltaTime*this.rotateSpeed));
                 this.transform.rotation = rot;
                 float distanceBetween = Vector3.Distance(this.transform.rotation.eulerAngles, this.startRot);
                 if ((distanceBetween >= 0.1f)) {
-                    if ((myRot != this.transform.rotation.eulerAngles)) {
-                        myRot = this.transform.rotation.eulerAngles;
+                    if ((lastRot != this.transform.rotation.eulerAngles)) {
+                        lastRot = this.transform.rotation.eulerAngles;
                     }
                     else {
                         rot = this.transform.rotation;
